@@ -10,7 +10,7 @@ public class XDSoundClip
 	public bool _loopable;
 }
 
-public class SoundChain : MonoBehaviour
+public class XDSoundChain : MonoBehaviour
 {
 	public List<XDSoundClip> _clips = new List<XDSoundClip>();
 	public bool _play_on_awake = true;

@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class broadcast_test : MonoBehaviour {	
 	/// <summary>
-	/// Runs only for a message named exactly GameStart.
+	/// Runs when the game broadcasts OnGameStart.
 	/// </summary>
-	private void GameStart() {
+	private void OnGameStart() {
 		Debug.Log("The game is starting!");
 	}
 }
