@@ -107,6 +107,8 @@ public class FootstepSounds : MonoBehaviour {
 		StopAllCoroutines();
 		_start_speed = Player.Speed;
 		_clip_rotation_time = _start_clip_rotation_time;
+		_used.Clear();
+		_un_used.Clear();
 		foreach (AudioClip s in _clips) { _un_used.Add(s); }
 		_take_from_used = false;
 		StartCoroutine(StartSteps());

@@ -356,6 +356,7 @@ public class RunnerTests
 	[Fact]
 	public void FootstepsPlayEachClipOnceBeforeAnyRepeats()
 	{
+		Calm();
 		List<AudioClip> clips = new List<AudioClip>();
 		List<float> times = Steps(scene.PlayerSteps, 3, clips);
 		Assert.InRange(times.Count, 9, 11);
@@ -366,5 +367,14 @@ public class RunnerTests
 		StartRun();
 		Play(1);
 		Assert.Empty(Steps(scene.EntSteps, 1, clips));
+		// Landing starts the steps again, each clip once before any repeats.
+		for (int jump = 0; jump < 3; jump++)
+		{
+			Tap();
+			clips.Clear();
+			Steps(scene.PlayerSteps, 2.2f, clips);
+			Assert.Equal(3, clips.Count);
+			Assert.Equal(3, clips.Distinct().Count());
+		}
 	}
 }
