@@ -269,14 +269,14 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>The engine's own components keep all their state; a script keeps its public fields, as the engine serializes them.</summary>
+		/// <summary>The engine's own components keep all their state; a script keeps its public fields, as the engine serializes them. Readonly fields stay as the new component made them, so no copy shares a collection with its original.</summary>
 		static void CopyFields(Object source, Object copy, Dictionary<Object, Object> map)
 		{
 			for (Type t = source.GetType(); t != typeof(Component); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!f.IsPublic && t.Assembly != typeof(Engine).Assembly) continue;
+					if (f.IsInitOnly || (!f.IsPublic && t.Assembly != typeof(Engine).Assembly)) continue;
 					object value = f.GetValue(source);
 					System.Collections.IList list = value as System.Collections.IList;
 					if (list != null && !(value is Array))
