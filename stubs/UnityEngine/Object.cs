@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -157,12 +158,25 @@ namespace UnityEngine
 			return co;
 		}
 
-		/// <summary>Stops this behaviour's coroutines whose iterator method has that name.</summary>
+		/// <summary>Starts the coroutine method of that name (any access); only such a start can be stopped by name.</summary>
+		public Coroutine StartCoroutine(string methodName)
+		{
+			MethodInfo method = null;
+			for (Type t = GetType(); t != null && method == null; t = t.BaseType)
+			{
+				method = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+			}
+			Coroutine co = StartCoroutine((IEnumerator)method.Invoke(this, null));
+			co._name = methodName;
+			return co;
+		}
+
+		/// <summary>Stops this behaviour's coroutines that StartCoroutine(methodName) started.</summary>
 		public void StopCoroutine(string methodName)
 		{
 			foreach (Coroutine co in Engine._coroutines)
 			{
-				if (co._owner == this && co._routine.GetType().Name.StartsWith("<" + methodName + ">")) co._done = true;
+				if (co._owner == this && co._name == methodName) co._done = true;
 			}
 		}
 
@@ -221,6 +235,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour _owner;
 		internal IEnumerator _routine;
+		internal string _name;
 		internal bool _done, _fixed;
 		internal int _frame, _step;
 		internal float _resume_at;
