@@ -65,9 +65,9 @@ public class CameraMovement : MonoBehaviour
 
 		while(cur_time < time)
 		{
-			t = _curve.Evaluate(cur_time * time_recip);
-
 			cur_time += Time.deltaTime;
+
+			t = _curve.Evaluate(cur_time * time_recip);
 
 			transform.position = Vector3.Lerp(from, to, t);
 

@@ -160,7 +160,7 @@ public class EntMover : MonoBehaviour {
 			// Player.Speed has already been reduced by the obstacle at this point. The chase speed
 			// is that value plus _catchup_speed.
 			_instance._speed = Player.Speed + (_instance as EntMover)._catchup_speed;
-			_instance.StartCoroutine(_instance.EntUpdate());
+			_instance.StartCoroutine("EntUpdate");
 		}
 	}
 }

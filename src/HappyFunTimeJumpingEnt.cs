@@ -24,11 +24,13 @@ public class HappyFunTimeJumpingEnt : MonoBehaviour {
 		RaycastHit2D hit = Physics2D.Linecast (pos, pos - Vector2.up * 10, _mask);
 		if (hit.collider == null) {
 			if (!_is_jumping) {
-				StartCoroutine(StartJump());
+				StopCoroutine("StopJump");
+				StartCoroutine("StartJump");
 			}
 		} else {
 			if (_is_jumping) {
-				StartCoroutine(StopJump());
+				StopCoroutine("StartJump");
+				StartCoroutine("StopJump");
 			}
 		}
 	}

@@ -88,7 +88,7 @@ public class Player : MonoBehaviour
         
         if (Input.GetMouseButtonDown(0) && _can_jump)
         {
-            StartCoroutine(HighJump());
+            StartCoroutine("HighJump");
         }       
         
         _debug_speed = _speed;

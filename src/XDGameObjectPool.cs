@@ -20,10 +20,9 @@ public class XDGameObjectPool : MonoBehaviour
     public int _extend_by = 10;
 
 	/// <summary>
-	/// Rebuilds the pool every time it is enabled, so objects made by an earlier enable are no
-	/// longer tracked.
+	/// Builds the pool once, when the component wakes.
 	/// </summary>
-	void OnEnable()
+	void Awake()
 	{
 		CreatePool(_startup_count);
 	}

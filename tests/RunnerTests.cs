@@ -236,6 +236,13 @@ public class RunnerTests
 		Play(1.5f);
 		Assert.Equal(3, scene.Ent.transform.position.y, 1);
 		Assert.True(scene.Ent._animated_char.animation.IsPlaying("EntWalk"));
+		// Ground back before the top of the jump brings it down as well.
+		GroundAt(probe).GetComponent<XDRecycableObject>().RecycleMe();
+		Play(0.1f);
+		scene.GroundPool.GetGameObject(new Vector3(probe, 0, 0));
+		Play(1);
+		Assert.Equal(3, scene.Ent.transform.position.y, 1);
+		Assert.True(scene.Ent._animated_char.animation.IsPlaying("EntWalk"));
 	}
 
 	[Fact]
