@@ -183,8 +183,8 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Calls the method of that name (any access, zero or one parameter) if the component has one.</summary>
-		internal static bool Call(Component c, string name, object value = null)
+		/// <summary>The component's method of that name (any access, zero or one parameter), or null.</summary>
+		internal static MethodInfo Method(Component c, string name)
 		{
 			Tuple<Type, string> key = Tuple.Create(c.GetType(), name);
 			MethodInfo method;
@@ -197,6 +197,13 @@ namespace UnityEngine
 				}
 				_methods[key] = method;
 			}
+			return method;
+		}
+
+		/// <summary>Calls the method of that name (any access, zero or one parameter) if the component has one.</summary>
+		internal static bool Call(Component c, string name, object value = null)
+		{
+			MethodInfo method = Method(c, name);
 			if (method == null) return false;
 			try
 			{

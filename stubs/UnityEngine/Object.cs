@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -161,12 +160,7 @@ namespace UnityEngine
 		/// <summary>Starts the coroutine method of that name (any access); only such a start can be stopped by name.</summary>
 		public Coroutine StartCoroutine(string methodName)
 		{
-			MethodInfo method = null;
-			for (Type t = GetType(); t != null && method == null; t = t.BaseType)
-			{
-				method = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-			}
-			Coroutine co = StartCoroutine((IEnumerator)method.Invoke(this, null));
+			Coroutine co = StartCoroutine((IEnumerator)Engine.Method(this, methodName).Invoke(this, null));
 			co._name = methodName;
 			return co;
 		}
