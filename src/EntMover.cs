@@ -134,7 +134,7 @@ public class EntMover : MonoBehaviour {
 	private void OnTriggerEnter2D(Collider2D other) {
 		// Contact is ignored before OnGameStart and after death.
 		if (other.tag == "Player" && _playing) {
-			Player p = (other.gameObject.GetComponent<Player>() as Player);
+			Player p = other.gameObject.GetComponent<Player>();
 			// A player who can jump is on the ground, so the kill happens now. In the air it waits
 			// for the landing.
 			if (p._can_jump) {
@@ -159,7 +159,7 @@ public class EntMover : MonoBehaviour {
 			_instance.transform.position = _instance._left_of_camera;
 			// Player.Speed has already been reduced by the obstacle at this point. The chase speed
 			// is that value plus _catchup_speed.
-			_instance._speed = Player.Speed + (_instance as EntMover)._catchup_speed;
+			_instance._speed = Player.Speed + _instance._catchup_speed;
 			_instance.StartCoroutine("EntUpdate");
 		}
 	}

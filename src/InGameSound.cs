@@ -8,7 +8,7 @@ public class InGameSound : MonoBehaviour
 
     private void Start()
     {
-        this._source = base.GetComponent<AudioSource>();
+        this._source = GetComponent<AudioSource>();
         // The inspector volume is kept so OnGameStart can restore it after a death has muted it.
         this._volume = this._source.volume;
     }

@@ -122,7 +122,7 @@ public class TerrainSpawner : MonoBehaviour {
 			// One obstacle per request. The next one waits for ObstacleSpawn.
 			_spawn_obstacle = false;
 		}
-		_last_block = block as GameObject;
+		_last_block = block;
 	}
 	
 	private bool _ignore_recycle_callback;

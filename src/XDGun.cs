@@ -136,7 +136,7 @@ public class XDGun : MonoBehaviour
 
                         // At most one bullet uses the single bullet branch, so the divisor is
                         // never zero here.
-                        dir = Quaternion.Slerp(start_angle, end_angle, (float)i / (float)(_bullets_per_burst -1)) * dir;
+                        dir = Quaternion.Slerp(start_angle, end_angle, (float)i / (_bullets_per_burst -1)) * dir;
 
                         bullet_class._direction = dir;
                         bullet_class.MaxDistance = _range;

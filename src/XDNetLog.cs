@@ -23,6 +23,6 @@ public class XDNetLog : MonoBehaviour
 
         Debug.Log("Sending message to '"+_static_url +"/log'");
 
-        var w = new WWW(_static_url + "/log", form);
+        new WWW(_static_url + "/log", form);
     }
 }

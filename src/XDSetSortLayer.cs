@@ -11,8 +11,8 @@ public class XDSetSortLayer : MonoBehaviour
 		if (part != null)
 		{
 			// The layer name is fixed; only the order within that layer is set per object.
-			this.gameObject.GetComponent<ParticleSystem>().renderer.sortingLayerName = "Ship";
-			this.gameObject.GetComponent<ParticleSystem>().renderer.sortingOrder = _layer_num;
+			part.renderer.sortingLayerName = "Ship";
+			part.renderer.sortingOrder = _layer_num;
 		}
 		else
 		{

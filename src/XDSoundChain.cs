@@ -48,7 +48,7 @@ public class XDSoundChain : MonoBehaviour
 			
 			source.playOnAwake = false;
 			// Throws if a clip entry is null.
-			double channel_length = (double)soundy._clip.length;
+			double channel_length = soundy._clip.length;
 			
 			//Schedule the start time in dsp
 			source.PlayScheduled( dsp_time );
