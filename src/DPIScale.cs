@@ -9,11 +9,11 @@ public class DPIScale : MonoBehaviour {
 		if(Screen.width > 1000)
 		{
 
-			Vector3 a = transform.localScale;
+			Vector3 scale = transform.localScale;
 
-			a *= 2;
+			scale *= 2;
 
-			transform.localScale = a;
+			transform.localScale = scale;
 		}
 	}
 	

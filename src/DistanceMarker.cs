@@ -44,10 +44,10 @@ public class DistanceMarker : MonoBehaviour {
 		{
 			// Only the first ground hit per round moves the marker; OnGameStart clears the flag.
 			_fixed = true;
-			Vector3 a = other.transform.position;
+			Vector3 ground_pos = other.transform.position;
 
-			a.y = transform.position.y;
-			transform.position = a;
+			ground_pos.y = transform.position.y;
+			transform.position = ground_pos;
 
 		}
 	}

@@ -35,8 +35,8 @@ public class TerrainSpawner : MonoBehaviour {
 		_start_ditch_size = _ditch_size;
 		_ditch_size_fluctuation_start = _ditch_size_fluctuation;
 		// set the offscreen point
-		float _offscreen_point = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width >> 1, 0.0f, 0.0f)).x;
-		OffscreenCheck._offscreen_point = _offscreen_point - (_block_size * 2.0f);
+		float screen_center_x = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width >> 1, 0.0f, 0.0f)).x;
+		OffscreenCheck._offscreen_point = screen_center_x - (_block_size * 2.0f);
 		_pool = _terrain_pool_object.GetComponent<XDVaryingGameObjectPool>();
 		// All three pools feed one callback, so any recycled piece extends the chain.
 		_pool.SetRecycleCallback(OnRecycleGroundPlane);

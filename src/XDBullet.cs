@@ -11,7 +11,7 @@ public class XDBullet : MonoBehaviour
 
 	public Vector3 _direction = Vector3.zero;
 
-	private float _max_distance_sqrd = 20;
+	private float _max_distance = 20;
 	private Vector3 _start_position = Vector3.zero;
 	public float _distance_traveled = 0;
 
@@ -33,9 +33,8 @@ public class XDBullet : MonoBehaviour
 	{
 		this.transform.position += _direction * _speed * Time.deltaTime;
 
-		// This compares the plain distance, not a squared one, so MaxDistance is in world units;
-		// the gun sets it to its range.
-		if((this.transform.position - _start_position).magnitude >= _max_distance_sqrd)
+		// MaxDistance is in world units; the gun sets it to its range.
+		if((this.transform.position - _start_position).magnitude >= _max_distance)
 		{
 			_bullet_pool_owner.RecycleBullet(this.gameObject);
 		}
@@ -43,7 +42,7 @@ public class XDBullet : MonoBehaviour
 
 	public float MaxDistance
 	{
-		set{_max_distance_sqrd = value;}
+		set{_max_distance = value;}
 	}
 
 	public void Recycle()

@@ -18,7 +18,7 @@ public class XDGun : MonoBehaviour
 	/// <summary>
 	/// Percent from 0 to 100; 10 means about one bullet in ten is a headshot.
 	/// </summary>
-	public float _headshot_chance = 10.0f; //percent change
+	public float _headshot_chance = 10.0f; //percent chance
 	public float _range = 20.0f;
 	public int _arc_angle;//spread when more than one bullet per burst
 

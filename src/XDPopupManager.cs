@@ -123,13 +123,13 @@ public class XDPopupManager : MonoBehaviour
 
 				if(button_instance != null)
 				{
-					//Grab Command class
-					XDButton button_const = button_instance.GetComponent<XDButton>();
+					//Grab button class
+					XDButton button = button_instance.GetComponent<XDButton>();
 						
 					//Make sure class is not null
-					if(button_const != null)
+					if(button != null)
 					{
-						button_const.SetDownCallback(callback);
+						button.SetDownCallback(callback);
 						return true;
 					}
 				}
@@ -156,13 +156,13 @@ public class XDPopupManager : MonoBehaviour
 
                 if (button_instance != null)
                 {
-                    //Grab Command class
-                    XDButton button_const = button_instance.GetComponent<XDButton>();
+                    //Grab button class
+                    XDButton button = button_instance.GetComponent<XDButton>();
 
                     //Make sure class is not null
-                    if (button_const != null)
+                    if (button != null)
                     {
-                        button_const.SetUpCallback(callback);
+                        button.SetUpCallback(callback);
                         return true;
                     }
                 }

@@ -38,17 +38,17 @@ public class XDSoundChain : MonoBehaviour
 		double dsp_time = AudioSettings.dspTime;
 
 		
-		foreach( XDSoundClip soundy in _clips )
+		foreach( XDSoundClip sound_clip in _clips )
 		{
 			AudioSource source = this.gameObject.AddComponent<AudioSource>();
-			source.loop = soundy._loopable;
-			source.clip = soundy._clip;
+			source.loop = sound_clip._loopable;
+			source.clip = sound_clip._clip;
 			source.volume = this._volume;
 			
 			
 			source.playOnAwake = false;
 			// Throws if a clip entry is null.
-			double channel_length = soundy._clip.length;
+			double channel_length = sound_clip._clip.length;
 			
 			//Schedule the start time in dsp
 			source.PlayScheduled( dsp_time );
@@ -57,7 +57,7 @@ public class XDSoundChain : MonoBehaviour
 			// Each clip starts where the previous one ends on the DSP clock, so there are no gaps;
 			// a loopable clip gets no end time and keeps playing under the ones after it.
 			dsp_time += channel_length;
-			if( !soundy._loopable )
+			if( !sound_clip._loopable )
 			{
 				source.SetScheduledEndTime( dsp_time );
 			}
