@@ -10,7 +10,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The kit's components and the helper scripts (K jobs), each on a small host setup such as a scene would hold.</summary>
+/// <summary>The kit's components and the helper scripts, each on a small host setup such as a scene would hold.</summary>
 public class KitTests
 {
 	public KitTests()

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The runner's jobs (R1 to R10), played through the example's scene.</summary>
+/// <summary>The runner's jobs, played through the example's scene.</summary>
 public class RunnerTests
 {
 	const float Step = 1 / 60f;
